@@ -8,16 +8,16 @@ public class MenuScript : MonoBehaviour {
    public UnityEngine.UI.Text thirdText;
    public UnityEngine.UI.Text fourthText;
    public UnityEngine.UI.Text fifthText;
-   private void StartTheGame() {
+   public void StartTheGame() {
         SceneManager.LoadScene("Level1");
     }
 
-   private void Exit() {
+   public void Exit() {
        // Application.Quit does nothing in the editor.
        Application.Quit();
    }
 
-    private void Score() {
+    public void Score() {
         // Keys -1 to 3 are the five keys lib hands out. Unfilled slots show "No value".
         firstText.text = "1 completion of the game, score: " + lib.Instance.GetValueForKey(-1);
         secondText.text = "2 completion of the game, score: " + lib.Instance.GetValueForKey(0);
@@ -27,7 +27,7 @@ public class MenuScript : MonoBehaviour {
         scorePanel.SetActive(true);
     }
 
-    private void Close() {
+    public void Close() {
         scorePanel.SetActive(false);
     }
 }
