@@ -59,7 +59,7 @@ public class lib : MonoBehaviour
                     }
                 }
 
-                if (itemKey != -1) {
+                if (min < value) {
                     scoreTable.Remove(itemKey);
 
                     // The removed key is reused, so the key set stays fixed once the table is
