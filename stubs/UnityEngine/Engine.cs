@@ -81,7 +81,8 @@ public static class Engine
 
     internal static GameObject Clone(GameObject original) {
         GameObject copy = new GameObject(original.name + "(Clone)");
-        (copy.transform.position, copy.transform.localScale) = (original.transform.position, original.transform.localScale);
+        Transform from = original.transform;
+        (copy.transform.position, copy.transform.localScale, copy.transform.rotation) = (from.position, from.localScale, from.rotation);
         copy.components.AddRange(original.components.Where(c => !(c is Transform)).Select(c => c.CopyTo(copy)));
         foreach (MonoBehaviour behaviour in copy.components.OfType<MonoBehaviour>()) {
             Wake(behaviour);
