@@ -27,7 +27,7 @@ public static class Scenes
     // The scene's name, then a line for each active object: name, x, y, scale x and a Text's text.
     public static string Show() =>
         string.Concat(Engine.objects.Where(o => o.activeInHierarchy).Select(o => string.Format(CultureInfo.InvariantCulture, "{0} {1:0.00} {2:0.00} {3:0.00}{4}\n",
-            o.name, o.transform.position.x, o.transform.position.y, o.transform.localScale.x, o.GetComponent<Text>() == null ? "" : $" \"{o.GetComponent<Text>().text}\"")).Prepend(Engine.sceneName + "\n"));
+            o.name, o.transform.position.x, o.transform.position.y, o.transform.localScale.x, o.GetComponent<Text>() is Text text ? $" \"{text.text}\"" : "")).Prepend(Engine.sceneName + "\n"));
 
     static void Menu() {
         Camera(5f);

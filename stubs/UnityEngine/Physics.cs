@@ -25,9 +25,12 @@ public class Rigidbody2D : Component
         transform.position += (Vector3)(velocity * Time.deltaTime);
         transform.rotation.angle += angularVelocity * Time.deltaTime;
         Collider2D own = GetComponent<Collider2D>();
+        if (own == null) {
+            return;
+        }
         List<Collider2D> overlapping = new();
         // Bodies meet only the colliders without a body: walls, bricks and the paddle.
-        foreach (Collider2D other in FindObjectsOfType<Collider2D>().Where(c => own != null && c.GetComponent<Rigidbody2D>() == null)) {
+        foreach (Collider2D other in FindObjectsOfType<Collider2D>().Where(c => c.GetComponent<Rigidbody2D>() == null)) {
             Bounds a = own.bounds, b = other.bounds;
             float dx = a.center.x - b.center.x, dy = a.center.y - b.center.y;
             float overlapX = (a.size.x + b.size.x) / 2f - Math.Abs(dx), overlapY = (a.size.y + b.size.y) / 2f - Math.Abs(dy);
