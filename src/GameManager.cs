@@ -126,6 +126,8 @@ public class GameManager : MonoBehaviour
     public void endGame() {
         // The level goes back to 1 so the next game starts at Level1.
         level = 1;
+        paddle.setLeftEdge(-15.2f);
+        paddle.setRightEdge(15.2f);
         SceneManager.LoadScene("End");
     }
 
@@ -150,6 +152,9 @@ public class GameManager : MonoBehaviour
     }
 
     public void toMenu() {
+        level = 1;
+        paddle.setLeftEdge(-15.2f);
+        paddle.setRightEdge(15.2f);
         SceneManager.LoadScene("Menu");
     }
     public bool Cleared() {

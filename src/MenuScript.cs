@@ -9,6 +9,10 @@ public class MenuScript : MonoBehaviour {
    public UnityEngine.UI.Text fourthText;
    public UnityEngine.UI.Text fifthText;
    public void StartTheGame() {
+        // A new game starts from the first values.
+        GameManager.score = 0;
+        GameManager.lives = 3;
+        GameManager.bonus = 1;
         SceneManager.LoadScene("Level1");
     }
 

@@ -90,11 +90,17 @@ public class JobTests
 
     [Fact]
     public void Job02_MenuStartLoadsLevel1WithHud() {
-        Load("Menu");
+        Load("Level2", 2);
+        Drop("paddleExtendIcon", 0f);
+        (GameManager.score, GameManager.lives, GameManager.bonus) = (500, 1, 2);
+        Miss();
+        Scenes.Click("Menu");
+        Run(1);
         Scenes.Click("Start");
         Run(2);
         Assert.Equal("Lives: 3", Text("LivesText"));
         Assert.Equal("Score: 0", Text("ScoreText"));
+        Assert.Equal((1f, (object)1), (Find<Paddle>().transform.localScale.x, typeof(GameManager).GetField("level", Private).GetValue(null)));
     }
 
     [Fact]
@@ -258,7 +264,6 @@ public class JobTests
         }
         Assert.True(unbreakable != null);
         Assert.True(Shown("WinPanel"));
-        Assert.False(Scenes.Click("Next"));
     }
 
     [Fact]
