@@ -30,14 +30,14 @@ public class Brick : MonoBehaviour
     /// randomPower is 0 to 9. Values 0 to 3 spawn the first debris prefab and 4 to 9 the second.
     /// Values 2 to 6 each drop one pickup, so each pickup has a one in ten chance.
     /// </summary>
-    private void ExploadeThisGameObject (){
-        GameObject destroin = null;
+    private void ExplodeThisGameObject (){
+        GameObject debris = null;
         int randomPower = Random.Range(0, 10);
 
         if (randomPower < 4){
-            destroin = (GameObject)Instantiate(destructableRef);
+            debris = (GameObject)Instantiate(destructableRef);
         } else{
-            destroin = (GameObject)Instantiate(destructableRef2);
+            debris = (GameObject)Instantiate(destructableRef2);
         }
 
         if (randomPower == 2){
@@ -56,7 +56,7 @@ public class Brick : MonoBehaviour
             GameObject power = (GameObject)Instantiate(bonusMinus2x);
             power.transform.position = this.transform.position;
         }
-        destroin.transform.position = this.transform.position;
+        debris.transform.position = this.transform.position;
         // Deactivate before reporting so Cleared() already skips this brick, because Destroy only
         // takes effect at the end of the frame.
         gameObject.SetActive(false);
@@ -69,12 +69,12 @@ public class Brick : MonoBehaviour
         // Unbreakable bricks play the sound and effect but never lose health.
         if(unbreakable) {
             // The hit effect is removed after 2.5 seconds.
-            Destroy((Instantiate(explosion, collision.transform.position, collision.transform.rotation)).gameObject, 2.5f);
+            Destroy(Instantiate(explosion, collision.transform.position, collision.transform.rotation).gameObject, 2.5f);
         } else {
             health--;
-            Destroy((Instantiate(explosion, collision.transform.position, collision.transform.rotation)).gameObject, 2.5f);
+            Destroy(Instantiate(explosion, collision.transform.position, collision.transform.rotation).gameObject, 2.5f);
             if (health <= 0){
-                ExploadeThisGameObject();
+                ExplodeThisGameObject();
             } else {    
                 // Sprites are indexed by health - 1, so the last entry shows full health and entry
                 // 0 shows the final hit point.
