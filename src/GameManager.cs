@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour
 
     private void ResetLevel() {
         ball.resetBall();
-        paddle.resetPeddle();
+        paddle.resetPaddle();
     }
 
     private void GameOver() {

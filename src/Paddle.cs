@@ -66,7 +66,7 @@ public class Paddle : MonoBehaviour
         leftEdge = val;
     }
 
-    public void resetPeddle() {
+    public void resetPaddle() {
         transform.position = new Vector2(0f, transform.position.y);
     }
 
