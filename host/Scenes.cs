@@ -143,9 +143,9 @@ public static class Scenes
     static GameObject Debris(string name, float pushX, float torque) {
         GameObject piece = Engine.Prefab(name);
         piece.AddComponent<Rigidbody2D>();
-        BrickDestroing destroing = piece.AddComponent<BrickDestroing>();
-        Set(destroing, "forceDirection", new Vector2(pushX, 300f));
-        Set(destroing, "torque", torque);
+        BrickDestroing debris = piece.AddComponent<BrickDestroing>();
+        Set(debris, "forceDirection", new Vector2(pushX, 300f));
+        Set(debris, "torque", torque);
         return piece;
     }
 

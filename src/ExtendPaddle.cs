@@ -12,7 +12,7 @@ public class ExtendPaddle : Power
                 paddle.setLeftEdge(-15.2f);
                 paddle.setRightEdge(15.2f);
             } else {
-                paddle.transform.localScale = new Vector3(1.5f, 1f, 1f);;
+                paddle.transform.localScale = new Vector3(1.5f, 1f, 1f);
                 paddle.setLeftEdge(-14f);
                 paddle.setRightEdge(14f);
             }

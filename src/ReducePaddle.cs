@@ -12,7 +12,7 @@ public class ReducePaddle : Power
                 paddle.setLeftEdge(-15.2f);
                 paddle.setRightEdge(15.2f);
             } else {
-                paddle.transform.localScale = new Vector3(0.5f, 1f, 1f);;
+                paddle.transform.localScale = new Vector3(0.5f, 1f, 1f);
                 paddle.setLeftEdge(-16.4f);
                 paddle.setRightEdge(16.4f);
             }
